@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadPage : MonoBehaviour {
+
+	public string Page = "";
+	public void Load () {
+		Application.OpenURL (Page);
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class PracticeMode : MonoBehaviour {
+	bool Active = false;
+	public void Practice (string Level)
+	{
+		Active = true;
+		DontDestroyOnLoad (gameObject);
+		SceneManager.LoadScene (Level);
+	}
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+		if (Input.GetKey(KeyCode.Escape)) {
+			SceneManager.LoadScene ("Welcome");
+		}
+	}
+
+	void OnLevelWasLoaded (int level) {
+		if (SceneManager.GetActiveScene().name != "Welcome")
+			Destroy (GameObject.Find ("ScoreAnzeige"));
+		else if (Active) {
+			GameObject.Find ("Welcome").GetComponent<Text> ().text = "Congratulation. You did it.";
+			Destroy (gameObject);
+		}
+	}
+}

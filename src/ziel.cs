@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ziel : MonoBehaviour {
+	public int Level = 0;
+	void Start () {
+	}
+	
+	void Update () {
+		SphereScript[] Balls = FindObjectsOfType<SphereScript> ();
+		for (int i = 0; i < Balls.Length; i++) {
+			float Distanz = (Mathf.Abs(Balls[i].gameObject.transform.position.x-transform.position.x) + Mathf.Abs(Balls[i].gameObject.transform.position.z-transform.position.z));
+			if (Mathf.Abs(Balls[i].gameObject.transform.position.x-transform.position.x)<25 && Mathf.Abs(Balls[i].gameObject.transform.position.z-transform.position.z)<25){
+				Destroy (Balls[i].gameObject);
+			}
+		}
+		if (Balls.Length == 0) {
+			if (Level != -1) {
+				SceneManager.LoadScene ("Level"+Level.ToString());
+				if (GameObject.Find ("Score")) {
+					if (!GameObject.Find ("Practice Mode")) {
+						GameObject.Find ("Score").GetComponent<Score> ().Wert += 1000;
+						GameObject.Find ("Score").GetComponent<Score> ().Level = Level;
+					}
+					else {
+						SceneManager.LoadScene ("Welcome");
+					}
+				}
+			}
+			else {
+				SceneManager.LoadScene ("Win");
+			}
+		}
+	}
+}
