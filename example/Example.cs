@@ -58,6 +58,8 @@ class Example {
 	static void Level1 () {
 		new GameObject ("ScoreAnzeige").AddComponent<Text> ();
 		new GameObject ("Level").AddComponent<Text> ();
+		new GameObject ("Tut1");
+		new GameObject ("Exit");
 		Make ("Cursor", 100, 245).AddComponent<Cursor> ();
 		GameObject welle = Host.Prefab ("Welle");
 		welle.AddComponent<ParticleSystem> ();
@@ -65,6 +67,7 @@ class Example {
 		new GameObject ("Wave Generator").AddComponent<WaveGenerator> ().Welle = welle.transform;
 		GameObject ball = Make ("Ball", 300, 245);
 		ball.AddComponent<Rigidbody> ();
+		ball.AddComponent<Collider> ();
 		ball.AddComponent<SphereScript> ();
 		Make ("Goal", 600, 245).AddComponent<ziel> ().Level = 2;
 	}
