@@ -51,8 +51,9 @@ namespace UnityEngine {
 			foreach (GameObject g in objects.Where (g => !g.kept).ToArray ())
 				g.Gone ();
 			Build (name);
+			int level = Scenes.Keys.ToList ().IndexOf (name);
 			foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour> ())
-				m.Send ("OnLevelWasLoaded", Scenes.Keys.ToList ().IndexOf (name));
+				m.Send ("OnLevelWasLoaded", level);
 		}
 
 		// Start before a script's first Update, Update, coroutines, particles, bodies and triggers, destroys, a scene load.
@@ -78,10 +79,10 @@ namespace UnityEngine {
 				body.transform.position += body.velocity * deltaTime;
 				Collider c = body.GetComponent<Collider> ();
 				if (c)
-					foreach (Collider other in Object.FindObjectsOfType<Collider> ())
-						if (other != c && !c.Overlaps (other))
+					foreach (Collider other in Object.FindObjectsOfType<Collider> ().Where (o => o != c))
+						if (!c.Overlaps (other))
 							c.touching.Remove (other);
-						else if (other != c && !c.touching.Contains (other)) {
+						else if (!c.touching.Contains (other)) {
 							c.touching.Add (other);
 							Enter (c, other);
 							Enter (other, c);
