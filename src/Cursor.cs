@@ -19,13 +19,13 @@ public class Cursor : MonoBehaviour{
 		}
 		if (Input.GetKey (KeyCode.UpArrow) || Input.GetKey(KeyCode.W))
 		{
-			transform.Translate (new Vector3(0, 0, Vector3.up.y) * 1000 * travel);
+			transform.Translate (Vector3.forward * 1000 * travel);
 			if (transform.position.z > 470)
 				transform.position = new Vector3(transform.position.x, 15, 470);
 		}
 		if (Input.GetKey (KeyCode.DownArrow) || Input.GetKey(KeyCode.S))
 		{
-			transform.Translate (new Vector3(0, 0, Vector3.down.y) * 1000 * travel);
+			transform.Translate (Vector3.back * 1000 * travel);
 			if (transform.position.z < 20)
 				transform.position = new Vector3(transform.position.x, 15, 20);
 		}

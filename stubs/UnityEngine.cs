@@ -238,7 +238,7 @@ namespace UnityEngine {
 		}
 
 		public static readonly Vector3 zero = new Vector3 (0, 0, 0), right = new Vector3 (1, 0, 0), left = new Vector3 (-1, 0, 0),
-			up = new Vector3 (0, 1, 0), down = new Vector3 (0, -1, 0);
+			forward = new Vector3 (0, 0, 1), back = new Vector3 (0, 0, -1);
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
