@@ -9,7 +9,6 @@ public class ziel : MonoBehaviour {
 	void Update () {
 		SphereScript[] Balls = FindObjectsOfType<SphereScript> ();
 		for (int i = 0; i < Balls.Length; i++) {
-			float Distanz = (Mathf.Abs(Balls[i].gameObject.transform.position.x-transform.position.x) + Mathf.Abs(Balls[i].gameObject.transform.position.z-transform.position.z));
 			if (Mathf.Abs(Balls[i].gameObject.transform.position.x-transform.position.x)<25 && Mathf.Abs(Balls[i].gameObject.transform.position.z-transform.position.z)<25){
 				Destroy (Balls[i].gameObject);
 			}
