@@ -14,7 +14,7 @@ public class LE_Data : MonoBehaviour {
 				if (Type != "")
 					switch (Type) {
 					case "Sphere":
-						Transform Platz = (Transform)Instantiate (Ball, GameObject.Find ("Cursor").transform.position, new Quaternion (0, 0, 0, 0));
+						Transform Platz = Instantiate (Ball, GameObject.Find ("Cursor").transform.position, new Quaternion (0, 0, 0, 0));
 						Destroy (Platz.gameObject.GetComponent<Rigidbody> ());
 						break;
 					}
